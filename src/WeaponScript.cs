@@ -45,8 +45,8 @@ public class WeaponScript : MonoBehaviour
             fireTime = 0f;
         }
 
-        // Scene values are never assigned here and compare as equal, so aiming runs only if they
-        // are set elsewhere.
+        // Shot start turns to the mouse everywhere but in the main menu.
+        activeScene = SceneManager.GetActiveScene();
         if (activeScene != mainMenu)
         {
             Vector2 direction = Camera.main.ScreenToWorldPoint(Input.mousePosition) - transform.position;
