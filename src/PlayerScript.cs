@@ -452,6 +452,7 @@ public class PlayerScript : MonoBehaviour
             {
                 Debug.Log("Remove Shotgun");
                 weaponScript.Shotgun = false;
+                weaponScript.isBasicShot = true;
             }
 
             if (inventoryArray[slot].gun == Upgrade.UpgradeGun.Dual || inventoryArray[slot].gun == Upgrade.UpgradeGun.DualFree)
@@ -464,6 +465,7 @@ public class PlayerScript : MonoBehaviour
             {
                 Debug.Log("Remove Bouncing");
                 weaponScript.Bouncing = false;
+                weaponScript.isBasicBullet = true;
             }
 
             if (inventoryArray[slot].gun == Upgrade.UpgradeGun.FastFire || inventoryArray[slot].gun == Upgrade.UpgradeGun.FastFireFree)
@@ -476,6 +478,7 @@ public class PlayerScript : MonoBehaviour
             {
                 Debug.Log("Remove BigBullets");
                 weaponScript.BigBullets = false;
+                weaponScript.isBasicBullet = true;
             }
 
             inventoryArray[slot] = null;

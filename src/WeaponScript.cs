@@ -64,8 +64,7 @@ public class WeaponScript : MonoBehaviour
 
     void Fire()
     {
-        // Once Shotgun has cleared isBasicShot, nothing shown sets it back to true, so the single
-        // shot stays off after the shotgun is discarded.
+        // Shotgun clears isBasicShot until PlayerScript discards the shotgun upgrade.
         if (isBasicShot)
         {
             BasicFire();
