@@ -198,6 +198,7 @@ public class PlayerScript : MonoBehaviour
             // Movement is switched off so the walk code in FixedUpdate cannot overwrite the roll
             // velocity.
             movementEnabled = false;
+            isRolling = true;
             canRoll = false;
         }
     }
@@ -209,6 +210,7 @@ public class PlayerScript : MonoBehaviour
             PlayerRigidbody.velocity = new Vector2(PlayerRigidbody.velocity.x, -200 * PlayerMoveSpeed * Time.deltaTime);
             StartCoroutine(StopRoll());
             movementEnabled = false;
+            isRolling = true;
             canRoll = false;
         }
     }
@@ -220,6 +222,7 @@ public class PlayerScript : MonoBehaviour
             PlayerRigidbody.velocity = new Vector2(-200 * PlayerMoveSpeed * Time.deltaTime, PlayerRigidbody.velocity.y);
             StartCoroutine(StopRoll());
             movementEnabled = false;
+            isRolling = true;
             canRoll = false;
         }
     }
@@ -231,6 +234,7 @@ public class PlayerScript : MonoBehaviour
             PlayerRigidbody.velocity = new Vector2(200 * PlayerMoveSpeed * Time.deltaTime, PlayerRigidbody.velocity.y);
             StartCoroutine(StopRoll());
             movementEnabled = false;
+            isRolling = true;
             canRoll = false;
         }
     }
@@ -282,6 +286,7 @@ public class PlayerScript : MonoBehaviour
         if (!Input.GetKey(KeyCode.W) && !Input.GetKey(KeyCode.D) && !Input.GetKey(KeyCode.S) && !Input.GetKey(KeyCode.A))
         {
             PlayerRigidbody.velocity = new Vector2(0, 0);
+            isMoving = false;
         }
 
         if (Input.GetKeyDown(KeyCode.I))
@@ -289,12 +294,16 @@ public class PlayerScript : MonoBehaviour
             DebugInventory();
         }
 
-        // Only slot 0 is mirrored into these fields; they keep old values after that slot is
-        // emptied.
+        // Only slot 0 is mirrored into these fields.
         if (inventoryArray[0] != null)
         {
             slot0Amount = inventoryArray[0].amount;
             slot0Type = (int)inventoryArray[0].type;
+        }
+        else
+        {
+            slot0Amount = 0;
+            slot0Type = 0;
         }
 
         if (Input.GetKeyDown(KeyCode.Alpha1))
