@@ -429,6 +429,7 @@ public class PlayerScript : MonoBehaviour
 
     public void PickupExpansion()
     {
+        System.Array.Resize(ref inventoryArray, inventoryArray.Length + 1);
     }
 
     /// <summary>
@@ -501,6 +502,33 @@ public class PlayerScript : MonoBehaviour
 
     public void UpgradeDisplayText()
     {
-        
+        string[] lines = new string[inventoryArray.Length];
+        for (int i = 0; i < inventoryArray.Length; i++)
+        {
+            Upgrade upgrade = inventoryArray[i];
+            if (upgrade == null)
+            {
+                lines[i] = "";
+            }
+            else if (upgrade.gun != Upgrade.UpgradeGun.None)
+            {
+                lines[i] = upgrade.gun.ToString();
+            }
+            else
+            {
+                lines[i] = upgrade.type + " " + upgrade.amount;
+            }
+
+            switch (i)
+            {
+                case 0: slot0Stats = lines[i]; break;
+                case 1: slot1Stats = lines[i]; break;
+                case 2: slot2Stats = lines[i]; break;
+                case 3: slot3Stats = lines[i]; break;
+                case 4: slot4Stats = lines[i]; break;
+                case 5: slot5Stats = lines[i]; break;
+            }
+        }
+        upgradeStats.text = string.Join("\n", lines);
     }
 }
