@@ -12,6 +12,7 @@ public class PlayerTests : SceneTest
         Run(10, KeyCode.D);
         Assert.Equal(10f, Velocity.x, 3);
         Assert.Equal(2f, player.transform.position.x, 3);
+        Assert.True(player.isMoving);
 
         Run(1, KeyCode.W, KeyCode.S, KeyCode.D);
         Assert.Equal(-10f, Velocity.y, 3);
@@ -23,6 +24,7 @@ public class PlayerTests : SceneTest
 
         Run(1);
         Assert.Equal(0f, Velocity.y);
+        Assert.False(player.isMoving);
         float stoppedAt = player.transform.position.y;
         Run(5);
         Assert.Equal(stoppedAt, player.transform.position.y);
@@ -38,12 +40,14 @@ public class PlayerTests : SceneTest
         Run(1, KeyCode.D, KeyCode.Space);
         Assert.Equal(20f, Velocity.x, 3);
         Assert.False(player.canRoll);
+        Assert.True(player.isRolling);
 
         Run(10, KeyCode.D, KeyCode.Space);
         Assert.Equal(20f, Velocity.x, 3);
 
         Run(10, KeyCode.D);
         Assert.Equal(5f, Velocity.x, 3);
+        Assert.False(player.isRolling);
 
         Run(25, KeyCode.D);
         Assert.Equal(10f, Velocity.x, 3);
@@ -103,6 +107,42 @@ public class PlayerTests : SceneTest
         player.PickupItem(items[3]);
         Assert.Same(items[3], player.inventoryArray[1]);
         Assert.Throws<IndexOutOfRangeException>(() => player.DiscardItem(3));
+    }
+
+    [Fact]
+    public void ExpansionAddsAnEmptySlotAndKeepsTheRest()
+    {
+        Run(1);
+        Upgrade[] items = { Gun(Shotgun), Gun(Dual), Stat(Damage, 1), Stat(Speed, 1) };
+        foreach (Upgrade item in items)
+        {
+            player.PickupItem(item);
+        }
+        player.PickupExpansion();
+        player.InventorySpaceCheck();
+        Assert.True(player.isOpenSlot);
+
+        player.PickupItem(items[3]);
+        Assert.Equal(items, player.inventoryArray);
+        player.InventorySpaceCheck();
+        Assert.False(player.isOpenSlot);
+    }
+
+    [Fact]
+    public void SlotsAreShownAndSlotZeroIsMirrored()
+    {
+        Run(1);
+        player.PickupItem(Stat(HealthFree, 3));
+        player.PickupItem(Gun(BigBullets));
+        Run(1);
+        Assert.Equal((3, (int)HealthFree), (player.slot0Amount, player.slot0Type));
+        player.UpgradeDisplayText();
+        Assert.Equal("HealthFree 3\nBigBullets\n", player.upgradeStats.text);
+        Assert.Equal(("HealthFree 3", "BigBullets", ""), (player.slot0Stats, player.slot1Stats, player.slot2Stats));
+
+        Run(1, KeyCode.Alpha1);
+        Run(1);
+        Assert.Equal((0, 0), (player.slot0Amount, player.slot0Type));
     }
 
     [Fact]

@@ -63,4 +63,23 @@ public class WeaponTests : SceneTest
         weapon.Bouncing = false;
         Assert.Equal(new[] { "PlayerBulletBounceLarge(Clone)", "PlayerBulletLarge(Clone)" }, Shots(2));
     }
+
+    [Fact]
+    public void ShotStartAimsAtTheMouse()
+    {
+        mouse = new Vector3(0f, 10f, 0f);
+        Assert.Equal(new[] { 90 }, Angles(Fire(10)));
+    }
+
+    [Fact]
+    public void DiscardingGunsBringsBackTheBasicShotAndBullet()
+    {
+        weapon.Shotgun = weapon.Bouncing = weapon.BigBullets = true;
+        Fire(20);
+        player.PickupItem(Gun(Upgrade.UpgradeGun.Shotgun));
+        player.PickupItem(Gun(Upgrade.UpgradeGun.Bouncing));
+        player.PickupItem(Gun(Upgrade.UpgradeGun.BigBullets));
+        Run(1, KeyCode.Alpha1, KeyCode.Alpha2, KeyCode.Alpha3);
+        Assert.Equal(new[] { "PlayerBullet(Clone)", "PlayerBullet(Clone)" }, Shots(2));
+    }
 }
