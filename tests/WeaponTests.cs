@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -7,7 +8,7 @@ public class WeaponTests : SceneTest
 {
     WeaponScript weapon => player.weaponScript;
 
-    static int[] Angles(System.Collections.Generic.IEnumerable<GameObject> bullets)
+    static int[] Angles(IEnumerable<GameObject> bullets)
     {
         return bullets.Select(bullet => (int)Math.Round(Program.Angle(bullet.transform.rotation))).ToArray();
     }
@@ -47,7 +48,7 @@ public class WeaponTests : SceneTest
         weapon.Shotgun = true;
         weapon.Bouncing = true;
         Assert.Equal(7, Fire(10).Count);
-        var bullets = Fire(10);
+        List<GameObject> bullets = Fire(10);
         Assert.Equal(new[] { "PlayerBulletBounce(Clone)", "PlayerBulletBounce(Clone)", "PlayerBulletBounce(Clone)" }, bullets.Take(3).Select(bullet => bullet.name));
         Assert.Equal(new[] { "PlayerBullet(Clone)", "PlayerBullet(Clone)", "PlayerBullet(Clone)" }, bullets.Skip(3).Select(bullet => bullet.name));
         Assert.Equal(new[] { 0, 20, -20 }, Angles(bullets.Skip(3)));

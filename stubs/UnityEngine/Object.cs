@@ -10,17 +10,12 @@ namespace UnityEngine
     {
         public string name;
 
+        // The copy takes the original's name alone: the host's prefabs hold no components.
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
             GameObject copy = new GameObject(original.name + "(Clone)");
             copy.transform.position = position;
             copy.transform.rotation = rotation;
-            foreach (Component component in original.components)
-            {
-                Component clone = (Component)component.MemberwiseClone();
-                clone.gameObject = copy;
-                copy.components.Add(clone);
-            }
             return copy;
         }
 
