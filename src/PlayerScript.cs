@@ -83,7 +83,6 @@ public class PlayerScript : MonoBehaviour
         {
             currentFloor = 1;
         }
-        Upgrade hp = new Upgrade();
         movementEnabled = true;
     }
 
