@@ -406,13 +406,13 @@ public class PlayerScript : MonoBehaviour
     /// <summary>
     /// Fills the first empty slot; when every slot is full the item is silently dropped.
     /// </summary>
-    public void PickupItem(Upgrade type)
+    public void PickupItem(Upgrade upgrade)
     {
         for (int i = 0; i <= inventoryArray.Length - 1; i++)
         {
             if (inventoryArray[i] == null)
             {
-                inventoryArray[i] = type;
+                inventoryArray[i] = upgrade;
                 break;
             }
         }
